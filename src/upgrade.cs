@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// This is a base type with no members.
+/// </summary>
+public class upgrade
+{
+    public upgrade()
+    {
+    }
+}
