@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class Session
 {
-    private readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
+    private readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
     private string shownScene;
 
     public Session()
@@ -107,12 +107,9 @@ public class Session
             output.AppendLine("== " + (shownScene = Engine.scene) + " ==");
         foreach (var shownObject in Engine.Active())
         {
-            Component holder = shownObject.GetComponent<Text>();
-            var text = ((Text)holder)?.text;
-            if (holder == null && (holder = shownObject.GetComponent<InputField>()) != null)
-                text = ((InputField)holder).text;
-            if (holder != null && (shown.TryGetValue(holder, out var before) ? before : "") != text)
-                output.AppendLine(shownObject.name + ": " + (shown[holder] = text));
+            var text = shownObject.GetComponent<Text>()?.text ?? shownObject.GetComponent<InputField>()?.text;
+            if (text != null && (shown.TryGetValue(shownObject, out var before) ? before : "") != text)
+                output.AppendLine(shownObject.name + ": " + (shown[shownObject] = text));
         }
         return output.ToString();
     }
