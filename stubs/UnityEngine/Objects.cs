@@ -75,7 +75,6 @@ namespace UnityEngine
         internal void CopyInto(GameObject copy, Vector3 position)
         {
             copy.transform.position = position;
-            copy.activeSelf = true;
             foreach (var component in components.Skip(1))
                 copy.components.Add(component.CopyFor(copy));
             foreach (var child in transform.children)
