@@ -62,8 +62,7 @@ public class DoorController : MonoBehaviour
     /// </summary>
     void afterWeld() {
         audioSource.Stop();
-        // This looks up the 3D Rigidbody; a Rigidbody2D added by reset is not removed here.
-        Destroy(gameObject.GetComponent<Rigidbody>());
+        Destroy(gameObject.GetComponent<Rigidbody2D>());
         Destroy(gameObject.GetComponent<BoxCollider2D>());
         gameObject.GetComponent<SpriteRenderer>().sprite = doorOpenSprite;
         GameObject.FindObjectOfType<player>().canMove = true;
@@ -92,7 +91,7 @@ public class DoorController : MonoBehaviour
                 // Both codes are strings, so the match is exact text; it passes only after the
                 // keypad has submitted the current code.
                 if(GameObject.FindObjectOfType<world>().securityCode == GameObject.FindObjectOfType<world>().securityCodeEntered) {
-                    Destroy(gameObject.GetComponent<Rigidbody>());
+                    Destroy(gameObject.GetComponent<Rigidbody2D>());
                     Destroy(gameObject.GetComponent<BoxCollider2D>());
                     gameObject.GetComponent<SpriteRenderer>().sprite = doorOpenSprite;    
                 }else {
@@ -104,7 +103,7 @@ public class DoorController : MonoBehaviour
             if(gameObject.name == "DoorToControlRoom") {
                 player player = GameObject.FindObjectOfType<player>();
                 if(player.activeUpgrades.Find(id => id == "GRAVITY_TREADS") != null) {
-                    Destroy(gameObject.GetComponent<Rigidbody>());
+                    Destroy(gameObject.GetComponent<Rigidbody2D>());
                     Destroy(gameObject.GetComponent<BoxCollider2D>());
                     gameObject.GetComponent<SpriteRenderer>().sprite = doorOpenSprite;
                 }else {

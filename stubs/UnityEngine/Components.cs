@@ -26,8 +26,6 @@ namespace UnityEngine
 
     public class Canvas : Component { }
 
-    public class Rigidbody : Component { }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
