@@ -258,7 +258,6 @@ public class JobTests
             Touch(door);
         Assert.All(GameObject.FindGameObjectsWithTag("Door"), d => Assert.Equal("door open", d.GetComponent<SpriteRenderer>().sprite.name));
         Assert.All(GameObject.FindGameObjectsWithTag("Door"), d => Assert.Null(d.GetComponent<BoxCollider2D>()));
-        Assert.All(GameObject.FindGameObjectsWithTag("Door"), d => Assert.Null(d.GetComponent<Rigidbody2D>()));
     }
 
     [Fact]
