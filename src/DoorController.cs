@@ -78,8 +78,7 @@ public class DoorController : MonoBehaviour
                 if(player.activeUpgrades.Find(id => id == "WELDING_ARM") != null) {
                     audioSource.Play();
                     player.canMove = false;
-                    int waitTime = 3;
-                    StartCoroutine(Wait(waitTime, waitForWeldAction));
+                    StartCoroutine(Wait(3, waitForWeldAction));
                 } else {
                     messageSystemManager.displaySystemMessage("The door is jammed! I'll need to weld my way through.");
                 }

@@ -110,9 +110,7 @@ public class world : MonoBehaviour
         }
 
 
-        string msg = "Analysis indicates time has looped. Rooms without time stabilizers have reset.";
-
-        messageSystemManager.displaySystemMessage(msg);
+        messageSystemManager.displaySystemMessage("Analysis indicates time has looped. Rooms without time stabilizers have reset.");
         // This is cleared last, so rubble only pays out again once the reset has finished.
         inNewDayMode = false;
 
